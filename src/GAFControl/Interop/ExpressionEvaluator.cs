@@ -1,0 +1,27 @@
+using System;
+using System.Diagnostics.CodeAnalysis;
+using System.Runtime.InteropServices;
+using MeltaTor;
+
+namespace GAFControl.Interop;
+
+public class ExpressionEvaluator : IDisposable
+{
+    public ExpressionEvaluator()
+    {
+    }
+
+    /// <summary>
+    /// Holds no resources yet; overrides must stay safe to call more than once.
+    /// </summary>
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+    {
+    }
+
+    public void Dispose()
+    {
+        Dispose(true);
+        // Callers running Dispose early skip finalization.
+        GC.SuppressFinalize(this);
+    }
+}
