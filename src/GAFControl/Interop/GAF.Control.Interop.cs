@@ -36,11 +36,11 @@ namespace GAFControl.Interop
     /// </summary>
     public enum ClipPlaneMode
     {
-        [LocalizedDescriptionAttribute(typeof(EnumDescriptions), "ClipPlaneMode_Off")]
+        [LocalizedDescriptionAttribute(typeof(EnumDescriptions), "ClipPlane_Off")]
         Off,
-        [LocalizedDescriptionAttribute(typeof(EnumDescriptions), "ClipPlaneMode_Front")]
+        [LocalizedDescriptionAttribute(typeof(EnumDescriptions), "ClipPlane_Front")]
         Front,
-        [LocalizedDescriptionAttribute(typeof(EnumDescriptions), "ClipPlaneMode_Back")]
+        [LocalizedDescriptionAttribute(typeof(EnumDescriptions), "ClipPlane_Back")]
         Back
     }
 

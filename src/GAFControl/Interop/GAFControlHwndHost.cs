@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interop;
@@ -45,6 +46,20 @@ namespace GAFControl.Interop
 		/// </summary>
 		public static readonly DependencyProperty CameraViewProperty = DependencyProperty.Register("CameraView", typeof(string), typeof(GAFControlHwndHost), new UIPropertyMetadata(null, OnCameraViewChanged));
 
+		/// <summary>
+		/// Forwards the named camera view to the window; a null name does nothing.
+		/// </summary>
+		private static unsafe void OnCameraViewChanged(DependencyObject obj, DependencyPropertyChangedEventArgs e)
+		{
+			GAFControlHwndHost ctrl = obj as GAFControlHwndHost;
+			if (ctrl != null && ctrl.m_PreviewWindow != null)
+			{
+				var newVal = e.NewValue as string;
+				if (newVal != null)
+					Module1.SetCameraView(ctrl.m_PreviewWindow, newVal);
+			}
+		}
+
 		#endregion // CameraView property
 
 		#region ZoomWindow property
@@ -68,8 +83,8 @@ namespace GAFControl.Interop
 				var newVal = (bool)e.NewValue;
 				if (newVal)
 				{
-					// This only runs after the preview window exists. A true set before that stays
-					// true and is never reset, so later true sets raise no change and do nothing.
+					// A true set before the preview window exists is handled here when
+					// BuildWindowCore runs this callback, so it does not stay stuck at true.
 					Module1.FlushControlWindow(ctrl.m_PreviewWindow);
 					SetZoomWindow(obj, false);
 				}
@@ -121,7 +136,7 @@ namespace GAFControl.Interop
 		private static unsafe void OnUnzoom80PercentChanged(DependencyObject obj, DependencyPropertyChangedEventArgs e)
 		{
 			GAFControlHwndHost ctrl = obj as GAFControlHwndHost;
-			if (ctrl.m_PreviewWindow != null)
+			if (ctrl != null && ctrl.m_PreviewWindow != null)
 			{
 				var newVal = (bool)e.NewValue;
 				if (newVal)
@@ -144,8 +159,8 @@ namespace GAFControl.Interop
 		private static unsafe void OnEdgeHighlightingChanged(DependencyObject obj, DependencyPropertyChangedEventArgs e)
 		{
 			GAFControlHwndHost ctrl = obj as GAFControlHwndHost;
-			// WPF does not call this callback for the registered default value (true). The native
-			// state therefore matches the default only if it is set some other way.
+			// WPF does not call this callback for the registered default value (true);
+			// BuildWindowCore runs it once with the current value when the window is created.
 			if (ctrl != null)
 			{
 				var p = ctrl.m_PreviewWindow;
@@ -164,6 +179,18 @@ namespace GAFControl.Interop
 		/// Identifies the <see cref="EdgeHighlightColorProperty"/> dependency property.
 		/// </summary>
 		public static readonly DependencyProperty EdgeHighlightColorProperty = DependencyProperty.Register("EdgeHighlightColor", typeof(System.Windows.Media.Color), typeof(GAFControlHwndHost), new UIPropertyMetadata(System.Windows.Media.Colors.Black, OnEdgeHighlightColorChanged));
+
+		private static unsafe void OnEdgeHighlightColorChanged(DependencyObject obj, DependencyPropertyChangedEventArgs e)
+		{
+			GAFControlHwndHost ctrl = obj as GAFControlHwndHost;
+			if (ctrl != null)
+			{
+				var p = ctrl.m_PreviewWindow;
+				var color = (Color)e.NewValue;
+				if (p != null)
+					Module1.SetEdgeColor(p, color.R, color.G, color.B);
+			}
+		}
 
 		#endregion // EdgeHighlightColor property
 
@@ -334,8 +361,15 @@ namespace GAFControl.Interop
 		/// </summary>
 		public static readonly DependencyProperty QuarterModeProperty = DependencyProperty.Register("QuarterMode", typeof(QuarterViewMode), typeof(GAFControlHwndHost), new UIPropertyMetadata(QuarterViewMode.Off, OnQuarterModeChanged));
 
-		private static void OnQuarterModeChanged(DependencyObject obj, DependencyPropertyChangedEventArgs e)
+		private static unsafe void OnQuarterModeChanged(DependencyObject obj, DependencyPropertyChangedEventArgs e)
 		{
+			GAFControlHwndHost ctrl = obj as GAFControlHwndHost;
+			if (ctrl != null)
+			{
+				var p = ctrl.m_PreviewWindow;
+				if (p != null)
+					Module1.SetQuarterMode(p, (int)(QuarterViewMode)e.NewValue);
+			}
 		}
 
 		#endregion // QuarterMode property
@@ -374,6 +408,18 @@ namespace GAFControl.Interop
 		/// Identifies the <see cref="GAFCameraProperty"/> dependency property.
 		/// </summary>
 		public static readonly DependencyProperty GAFCameraProperty = DependencyProperty.Register("GAFCamera", typeof(GAFControlHwndHost), typeof(GAFControlHwndHost), new UIPropertyMetadata(null, OnSetGAFCamera));
+
+		/// <summary>
+		/// The host set as GAFCamera lends its camera: this window takes that host's window as its
+		/// camera source. Null, or a host whose window does not exist yet, does nothing.
+		/// </summary>
+		private static unsafe void OnSetGAFCamera(DependencyObject obj, DependencyPropertyChangedEventArgs e)
+		{
+			GAFControlHwndHost ctrl = obj as GAFControlHwndHost;
+			GAFControlHwndHost camera = e.NewValue as GAFControlHwndHost;
+			if (ctrl != null && ctrl.m_PreviewWindow != null && camera != null && camera.m_PreviewWindow != null)
+				Module1.SetCameraSource(ctrl.m_PreviewWindow, camera.m_PreviewWindow);
+		}
 
 		#endregion // GAFCamera property
 
@@ -541,8 +587,8 @@ namespace GAFControl.Interop
 			if (ctrl != null && ctrl.m_PreviewWindow != null)
 			{
 				var newVal = (bool)e.NewValue;
-				// Both values are forwarded. False, the default, reaches the native side only
-				// after a change away from true.
+				// Both values are forwarded. False, the default, reaches the native side when
+				// BuildWindowCore runs this callback.
 				Module1.SetFlagE(ctrl.m_PreviewWindow, newVal);
 			}
 		}
@@ -834,8 +880,8 @@ namespace GAFControl.Interop
 
 		/// <summary>
 		/// This is a raw pointer into native memory and is null until the preview window exists.
-		/// Every change callback checks it, so property changes made earlier are stored only in the
-		/// dependency property and are not pushed to the window.
+		/// Every change callback checks it; BuildWindowCore hands the new window the values that
+		/// were set before it existed.
 		/// </summary>
 		private unsafe GAFControlWindow* m_PreviewWindow;
 		/// <summary>
@@ -846,6 +892,19 @@ namespace GAFControl.Interop
 		private unsafe MeltaTor.MtBoundingRect* m_pInitialBoundingRect;
 		private static int zero = 0;
 		private MachineGAFManager m_MachineGAFManager;
+		/// <summary>
+		/// The properties whose change callbacks BuildWindowCore runs once with their current
+		/// values; MachineModel is sent after them.
+		/// </summary>
+		private static readonly DependencyProperty[] windowProperties =
+		{
+			CameraViewProperty, ZoomWindowProperty, ZoomToFitProperty, Unzoom80PercentProperty,
+			EdgeHighlightingProperty, EdgeHighlightColorProperty, EdgeHighlightComponentColorBlendPercentProperty,
+			SmoothVertexNormalsProperty, SharpEdgeCutoffAngleProperty, FitSpacingProperty, ShowFloorProperty,
+			ShowMachineAxesProperty, ClipModeProperty, ClipPositionProperty, QuarterModeProperty,
+			RequestGAFModelRebuildProperty, GAFCameraProperty, OccludedGlowProperty, SoftShadowsProperty,
+			ShadowModeProperty, BackdropPositionProperty, SpaceballRotationIsWrtWCSProperty
+		};
 
 		#region Miscellaneous implementation variables
 
@@ -909,6 +968,48 @@ namespace GAFControl.Interop
 			}
 			// This keeps the host alive across the native calls above, for the same reason as in
 			// SetEditMode.
+			GC.KeepAlive(this);
+		}
+
+		/// <summary>
+		/// Creates the GAF window on the parent and its machine manager, hands the window every
+		/// property's current value through that property's change callback, then sends the
+		/// machine model.
+		/// </summary>
+		protected override unsafe HandleRef BuildWindowCore(HandleRef hwndParent)
+		{
+			m_PreviewWindow = Module1.CreateControlWindow(hwndParent.Handle);
+			m_MachineGAFManager = new MachineGAFManager(m_PreviewWindow);
+			foreach (var property in windowProperties)
+			{
+				var value = GetValue(property);
+				property.GetMetadata(this).PropertyChangedCallback(this, new DependencyPropertyChangedEventArgs(property, value, value));
+			}
+			SendMachineToPreviewWindow();
+			return new HandleRef(this, m_PreviewWindow->Hwnd);
+		}
+
+		/// <summary>
+		/// Releases the GAF window when WPF destroys the hosted window.
+		/// </summary>
+		protected override void DestroyWindowCore(HandleRef hwnd)
+		{
+			ClearPreviewWin();
+		}
+
+		/// <summary>
+		/// Drops the machine manager and releases the native window once; a second call does
+		/// nothing, and the change callbacks are no-ops again.
+		/// </summary>
+		private unsafe void ClearPreviewWin()
+		{
+			m_MachineGAFManager = null;
+			var p = m_PreviewWindow;
+			if (p != null)
+			{
+				m_PreviewWindow = null;
+				Module1.DestroyControlWindow(p);
+			}
 			GC.KeepAlive(this);
 		}
 

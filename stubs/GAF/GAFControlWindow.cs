@@ -1,0 +1,30 @@
+// Stand-in for the GAF renderer's native window, which is not rebuilt here: it keeps each value
+// that Module1 hands it and draws nothing. Hwnd is a plain Win32 child window.
+using System;
+using MeltaTor;
+
+internal unsafe struct GAFControlWindow
+{
+    public IntPtr Hwnd;
+    public bool FlagE, FlagH, FlagI, FlagK, FlagL, FlagO, FlagR, FlagY;
+    public bool FlagPairFirst, FlagPairSecond;
+    public bool Redraw;
+    public int IntValueA, IntValueB, IntValueC;
+    public double DoubleValueA, DoubleValueB, DoubleValueC;
+    public ClipMode ClipMode;
+    public int QuarterMode;
+    public UtString CameraView;
+    public byte EdgeRed, EdgeGreen, EdgeBlue;
+    public GAFControlWindow* CameraSource;
+    public int FlushCount, RefreshCount, DisposeCount;
+}
+
+/// <summary>
+/// Side of the clipping plane that the renderer cuts away; ClipPlaneMode is cast to it by number.
+/// </summary>
+internal enum ClipMode
+{
+    Off,
+    Front,
+    Back
+}
