@@ -16,6 +16,6 @@ internal struct UtString
     [SpecialName]
     public static unsafe void Release(UtString* target)
     {
-        Module1.ClearString(target);
+        GAFNative.ClearString(target);
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the GAF renderer's native window, which is not rebuilt here: it keeps each value
-// that Module1 hands it and draws nothing. Hwnd is a plain Win32 child window.
+// that GAFNative hands it and draws nothing. Hwnd is a plain Win32 child window.
 using System;
 using MeltaTor;
 

@@ -18,7 +18,7 @@ internal unsafe class MachineGAFManager
         set
         {
             machineModel = value;
-            Module1.RefreshControlWindow(window);
+            GAFNative.RefreshControlWindow(window);
         }
     }
 }

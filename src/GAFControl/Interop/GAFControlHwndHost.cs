@@ -56,7 +56,7 @@ namespace GAFControl.Interop
 			{
 				var newVal = e.NewValue as string;
 				if (newVal != null)
-					Module1.SetCameraView(ctrl.m_PreviewWindow, newVal);
+					GAFNative.SetCameraView(ctrl.m_PreviewWindow, newVal);
 			}
 		}
 
@@ -85,7 +85,7 @@ namespace GAFControl.Interop
 				{
 					// A true set before the preview window exists is handled here when
 					// BuildWindowCore runs this callback, so it does not stay stuck at true.
-					Module1.FlushControlWindow(ctrl.m_PreviewWindow);
+					GAFNative.FlushControlWindow(ctrl.m_PreviewWindow);
 					SetZoomWindow(obj, false);
 				}
 			}
@@ -114,7 +114,7 @@ namespace GAFControl.Interop
 				{
 					// SendMachineToPreviewWindow makes the same call on first load, so zoom-to-fit
 					// and the initial view setup go through one native path.
-					Module1.SetFlagPair(ctrl.m_PreviewWindow, true, false);
+					GAFNative.SetFlagPair(ctrl.m_PreviewWindow, true, false);
 					SetZoomToFit(obj, false);
 				}
 			}
@@ -141,7 +141,7 @@ namespace GAFControl.Interop
 				var newVal = (bool)e.NewValue;
 				if (newVal)
 				{
-					Module1.SetFlagY(ctrl.m_PreviewWindow, false);
+					GAFNative.SetFlagY(ctrl.m_PreviewWindow, false);
 					SetUnzoom80Percent(ctrl, false);
 				}
 			}
@@ -167,7 +167,7 @@ namespace GAFControl.Interop
 				// The bool is converted to a byte and compared back to zero, which gives the same
 				// bool that came in.
 				if (p != null)
-					Module1.SetFlagR(p, (byte)((bool)e.NewValue ? 1 : 0) != 0);
+					GAFNative.SetFlagR(p, (byte)((bool)e.NewValue ? 1 : 0) != 0);
 			}
 		}
 
@@ -188,7 +188,7 @@ namespace GAFControl.Interop
 				var p = ctrl.m_PreviewWindow;
 				var color = (Color)e.NewValue;
 				if (p != null)
-					Module1.SetEdgeColor(p, color.R, color.G, color.B);
+					GAFNative.SetEdgeColor(p, color.R, color.G, color.B);
 			}
 		}
 
@@ -208,7 +208,7 @@ namespace GAFControl.Interop
 			{
 				var p = ctrl.m_PreviewWindow;
 				if (p != null)
-					Module1.SetIntValueC(p, (int)e.NewValue);
+					GAFNative.SetIntValueC(p, (int)e.NewValue);
 			}
 		}
 
@@ -228,7 +228,7 @@ namespace GAFControl.Interop
 			{
 				var p = ctrl.m_PreviewWindow;
 				if (p != null)
-					Module1.SetFlagO(p, (byte)((bool)e.NewValue ? 1 : 0) != 0);
+					GAFNative.SetFlagO(p, (byte)((bool)e.NewValue ? 1 : 0) != 0);
 			}
 		}
 
@@ -248,7 +248,7 @@ namespace GAFControl.Interop
 			{
 				var p = ctrl.m_PreviewWindow;
 				if (p != null)
-					Module1.SetDoubleValueC(p, (double)e.NewValue);
+					GAFNative.SetDoubleValueC(p, (double)e.NewValue);
 			}
 		}
 
@@ -268,7 +268,7 @@ namespace GAFControl.Interop
 			{
 				var p = ctrl.m_PreviewWindow;
 				if (p != null)
-					Module1.SetDoubleValueB(p, (double)e.NewValue);
+					GAFNative.SetDoubleValueB(p, (double)e.NewValue);
 			}
 		}
 
@@ -288,7 +288,7 @@ namespace GAFControl.Interop
 			{
 				var p = ctrl.m_PreviewWindow;
 				if (p != null)
-					Module1.SetFlagL(p, (byte)((bool)e.NewValue ? 1 : 0) != 0);
+					GAFNative.SetFlagL(p, (byte)((bool)e.NewValue ? 1 : 0) != 0);
 			}
 		}
 
@@ -308,7 +308,7 @@ namespace GAFControl.Interop
 			{
 				var p = ctrl.m_PreviewWindow;
 				if (p != null)
-					Module1.SetFlagK(p, (byte)((bool)e.NewValue ? 1 : 0) != 0);
+					GAFNative.SetFlagK(p, (byte)((bool)e.NewValue ? 1 : 0) != 0);
 			}
 		}
 
@@ -328,7 +328,7 @@ namespace GAFControl.Interop
 			{
 				var p = ctrl.m_PreviewWindow;
 				if (p != null)
-					Module1.SetClipMode(p, (ClipMode)(int)(ClipPlaneMode)e.NewValue);
+					GAFNative.SetClipMode(p, (ClipMode)(int)(ClipPlaneMode)e.NewValue);
 			}
 		}
 
@@ -348,7 +348,7 @@ namespace GAFControl.Interop
 			{
 				var p = ctrl.m_PreviewWindow;
 				if (p != null)
-					Module1.SetDoubleValueA(p, (double)e.NewValue / 100.0d);
+					GAFNative.SetDoubleValueA(p, (double)e.NewValue / 100.0d);
 			}
 		}
 
@@ -368,7 +368,7 @@ namespace GAFControl.Interop
 			{
 				var p = ctrl.m_PreviewWindow;
 				if (p != null)
-					Module1.SetQuarterMode(p, (int)(QuarterViewMode)e.NewValue);
+					GAFNative.SetQuarterMode(p, (int)(QuarterViewMode)e.NewValue);
 			}
 		}
 
@@ -394,7 +394,7 @@ namespace GAFControl.Interop
 				var newVal = (bool)e.NewValue;
 				if (newVal)
 				{
-					Module1.RefreshControlWindow(ctrl.m_PreviewWindow);
+					GAFNative.RefreshControlWindow(ctrl.m_PreviewWindow);
 					SetRequestGAFModelRebuild(obj, false);
 				}
 			}
@@ -418,7 +418,7 @@ namespace GAFControl.Interop
 			GAFControlHwndHost ctrl = obj as GAFControlHwndHost;
 			GAFControlHwndHost camera = e.NewValue as GAFControlHwndHost;
 			if (ctrl != null && ctrl.m_PreviewWindow != null && camera != null && camera.m_PreviewWindow != null)
-				Module1.SetCameraSource(ctrl.m_PreviewWindow, camera.m_PreviewWindow);
+				GAFNative.SetCameraSource(ctrl.m_PreviewWindow, camera.m_PreviewWindow);
 		}
 
 		#endregion // GAFCamera property
@@ -456,7 +456,7 @@ namespace GAFControl.Interop
 				var newVal = (bool)e.NewValue;
 				// Unlike the one-shot triggers, this is a state: both true and false are
 				// forwarded.
-				Module1.SetFlagI(ctrl.m_PreviewWindow, newVal);
+				GAFNative.SetFlagI(ctrl.m_PreviewWindow, newVal);
 			}
 		}
 
@@ -476,7 +476,7 @@ namespace GAFControl.Interop
 			{
 				var newVal = (bool)e.NewValue;
 				// Both true and false are forwarded each time the value changes.
-				Module1.SetFlagH(ctrl.m_PreviewWindow, newVal);
+				GAFNative.SetFlagH(ctrl.m_PreviewWindow, newVal);
 			}
 		}
 
@@ -496,7 +496,7 @@ namespace GAFControl.Interop
 			{
 				var newVal = (int)ShadowModeToGAFValue((ShadowMode)e.NewValue);
 				// The native call receives the mapped code, not the enum value itself.
-				Module1.SetIntValueB(ctrl.m_PreviewWindow, newVal);
+				GAFNative.SetIntValueB(ctrl.m_PreviewWindow, newVal);
 			}
 		}
 
@@ -540,7 +540,7 @@ namespace GAFControl.Interop
 				var newVal = (int)BackdropPositionToGAFValue((BackdropPosition)e.NewValue);
 				// The native call receives the mapped code from BackdropPositionToGAFValue, not
 				// the enum's underlying value.
-				Module1.SetIntValueA(ctrl.m_PreviewWindow, newVal);
+				GAFNative.SetIntValueA(ctrl.m_PreviewWindow, newVal);
 			}
 		}
 
@@ -589,7 +589,7 @@ namespace GAFControl.Interop
 				var newVal = (bool)e.NewValue;
 				// Both values are forwarded. False, the default, reaches the native side when
 				// BuildWindowCore runs this callback.
-				Module1.SetFlagE(ctrl.m_PreviewWindow, newVal);
+				GAFNative.SetFlagE(ctrl.m_PreviewWindow, newVal);
 			}
 		}
 
@@ -920,7 +920,7 @@ namespace GAFControl.Interop
 		{
 			var p = m_PreviewWindow;
 			if (p != null)
-				Module1.SetWindowRedraw(p, abs);
+				GAFNative.SetWindowRedraw(p, abs);
 			// This keeps this instance reachable until the native call has returned. Without it,
 			// the object could become unreachable while the raw pointer is still in use.
 			GC.KeepAlive(this);
@@ -947,7 +947,7 @@ namespace GAFControl.Interop
 					// This runs before the manager receives the new model, so the native window is
 					// disposed first and the model is set second. With zero toolpaths found, the
 					// window is left as it is.
-					Module1.DisposeControlWindow(m_PreviewWindow);
+					GAFNative.DisposeControlWindow(m_PreviewWindow);
 				}
 
 				m_MachineGAFManager.MachineModel = machineModel;
@@ -964,7 +964,7 @@ namespace GAFControl.Interop
 				// captured, and PersistViewState is false. It makes the same call as ZoomToFit.
 				// With PersistViewState true, the camera is left as it was when the model is
 				// reloaded.
-				Module1.SetFlagPair(m_PreviewWindow, true, false);
+				GAFNative.SetFlagPair(m_PreviewWindow, true, false);
 			}
 			// This keeps the host alive across the native calls above, for the same reason as in
 			// SetEditMode.
@@ -978,7 +978,7 @@ namespace GAFControl.Interop
 		/// </summary>
 		protected override unsafe HandleRef BuildWindowCore(HandleRef hwndParent)
 		{
-			m_PreviewWindow = Module1.CreateControlWindow(hwndParent.Handle);
+			m_PreviewWindow = GAFNative.CreateControlWindow(hwndParent.Handle);
 			m_MachineGAFManager = new MachineGAFManager(m_PreviewWindow);
 			foreach (var property in windowProperties)
 			{
@@ -1008,7 +1008,7 @@ namespace GAFControl.Interop
 			if (p != null)
 			{
 				m_PreviewWindow = null;
-				Module1.DestroyControlWindow(p);
+				GAFNative.DestroyControlWindow(p);
 			}
 			GC.KeepAlive(this);
 		}

@@ -5,7 +5,7 @@ using System;
 using System.Runtime.InteropServices;
 using MeltaTor;
 
-internal static unsafe class Module1
+internal static unsafe class GAFNative
 {
     private const int WS_CHILD = 0x40000000;
     private const int WS_VISIBLE = 0x10000000;
