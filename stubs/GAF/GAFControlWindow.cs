@@ -6,11 +6,12 @@ using MeltaTor;
 internal unsafe struct GAFControlWindow
 {
     public IntPtr Hwnd;
-    public bool FlagE, FlagH, FlagI, FlagK, FlagL, FlagO, FlagR, FlagY;
-    public bool FlagPairFirst, FlagPairSecond;
+    public bool SpaceballRotationIsWrtWCS, SoftShadows, OccludedGlow, ShowMachineAxes;
+    public bool ShowFloor, SmoothVertexNormals, EdgeHighlighting, Unzoom80Percent;
+    public bool ZoomToFitFirst, ZoomToFitSecond;
     public bool Redraw;
-    public int IntValueA, IntValueB, IntValueC;
-    public double DoubleValueA, DoubleValueB, DoubleValueC;
+    public int BackdropPosition, ShadowMode, EdgeHighlightComponentColorBlendPercent;
+    public double ClipPosition, FitSpacing, SharpEdgeCutoffAngle;
     public ClipMode ClipMode;
     public int QuarterMode;
     public UtString CameraView;

@@ -70,37 +70,37 @@ internal static unsafe class GAFNative
 
     public static void SetWindowRedraw(GAFControlWindow* window, bool redraw) => window->Redraw = redraw;
 
-    public static void SetFlagPair(GAFControlWindow* window, bool first, bool second)
+    public static void ZoomToFit(GAFControlWindow* window, bool first, bool second)
     {
-        window->FlagPairFirst = first;
-        window->FlagPairSecond = second;
+        window->ZoomToFitFirst = first;
+        window->ZoomToFitSecond = second;
     }
 
-    public static void SetFlagE(GAFControlWindow* window, bool value) => window->FlagE = value;
+    public static void SetSpaceballRotationIsWrtWCS(GAFControlWindow* window, bool value) => window->SpaceballRotationIsWrtWCS = value;
 
-    public static void SetFlagH(GAFControlWindow* window, bool value) => window->FlagH = value;
+    public static void SetSoftShadows(GAFControlWindow* window, bool value) => window->SoftShadows = value;
 
-    public static void SetFlagI(GAFControlWindow* window, bool value) => window->FlagI = value;
+    public static void SetOccludedGlow(GAFControlWindow* window, bool value) => window->OccludedGlow = value;
 
-    public static void SetFlagK(GAFControlWindow* window, bool value) => window->FlagK = value;
+    public static void SetShowMachineAxes(GAFControlWindow* window, bool value) => window->ShowMachineAxes = value;
 
-    public static void SetFlagL(GAFControlWindow* window, bool value) => window->FlagL = value;
+    public static void SetShowFloor(GAFControlWindow* window, bool value) => window->ShowFloor = value;
 
-    public static void SetFlagO(GAFControlWindow* window, bool value) => window->FlagO = value;
+    public static void SetSmoothVertexNormals(GAFControlWindow* window, bool value) => window->SmoothVertexNormals = value;
 
-    public static void SetFlagR(GAFControlWindow* window, bool value) => window->FlagR = value;
+    public static void SetEdgeHighlighting(GAFControlWindow* window, bool value) => window->EdgeHighlighting = value;
 
-    public static void SetFlagY(GAFControlWindow* window, bool value) => window->FlagY = value;
+    public static void Unzoom80Percent(GAFControlWindow* window, bool value) => window->Unzoom80Percent = value;
 
-    public static void SetIntValueA(GAFControlWindow* window, int value) => window->IntValueA = value;
+    public static void SetBackdropPosition(GAFControlWindow* window, int value) => window->BackdropPosition = value;
 
-    public static void SetIntValueB(GAFControlWindow* window, int value) => window->IntValueB = value;
+    public static void SetShadowMode(GAFControlWindow* window, int value) => window->ShadowMode = value;
 
-    public static void SetIntValueC(GAFControlWindow* window, int value) => window->IntValueC = value;
+    public static void SetEdgeHighlightComponentColorBlendPercent(GAFControlWindow* window, int value) => window->EdgeHighlightComponentColorBlendPercent = value;
 
-    public static void SetDoubleValueA(GAFControlWindow* window, double value) => window->DoubleValueA = value;
+    public static void SetClipPosition(GAFControlWindow* window, double value) => window->ClipPosition = value;
 
-    public static void SetDoubleValueB(GAFControlWindow* window, double value) => window->DoubleValueB = value;
+    public static void SetFitSpacing(GAFControlWindow* window, double value) => window->FitSpacing = value;
 
-    public static void SetDoubleValueC(GAFControlWindow* window, double value) => window->DoubleValueC = value;
+    public static void SetSharpEdgeCutoffAngle(GAFControlWindow* window, double value) => window->SharpEdgeCutoffAngle = value;
 }

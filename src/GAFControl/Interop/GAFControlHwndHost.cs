@@ -101,7 +101,7 @@ namespace GAFControl.Interop
 		public static readonly DependencyProperty ZoomToFitProperty = DependencyProperty.Register("ZoomToFit", typeof(bool), typeof(GAFControlHwndHost), new UIPropertyMetadata(false, OnZoomToFitChanged));
 
 		/// <summary>
-		/// ZoomToFit is a one-shot trigger like ZoomWindow. A true value calls SetFlagPair(true,
+		/// ZoomToFit is a one-shot trigger like ZoomWindow. A true value calls ZoomToFit(true,
 		/// false) and resets the property, so the same binding can fire it again.
 		/// </summary>
 		private static unsafe void OnZoomToFitChanged(DependencyObject obj, DependencyPropertyChangedEventArgs e)
@@ -114,7 +114,7 @@ namespace GAFControl.Interop
 				{
 					// SendMachineToPreviewWindow makes the same call on first load, so zoom-to-fit
 					// and the initial view setup go through one native path.
-					GAFNative.SetFlagPair(ctrl.m_PreviewWindow, true, false);
+					GAFNative.ZoomToFit(ctrl.m_PreviewWindow, true, false);
 					SetZoomToFit(obj, false);
 				}
 			}
@@ -130,8 +130,8 @@ namespace GAFControl.Interop
 		public static readonly DependencyProperty Unzoom80PercentProperty = DependencyProperty.Register("Unzoom80Percent", typeof(bool), typeof(GAFControlHwndHost), new UIPropertyMetadata(false, OnUnzoom80PercentChanged));
 
 		/// <summary>
-		/// Unzoom80Percent is a one-shot trigger. A true value calls SetFlagY(false) and then
-		/// resets the property to false, so the next true raises a change again.
+		/// Unzoom80Percent is a one-shot trigger. A true value calls Unzoom80Percent(false) and
+		/// then resets the property to false, so the next true raises a change again.
 		/// </summary>
 		private static unsafe void OnUnzoom80PercentChanged(DependencyObject obj, DependencyPropertyChangedEventArgs e)
 		{
@@ -141,7 +141,7 @@ namespace GAFControl.Interop
 				var newVal = (bool)e.NewValue;
 				if (newVal)
 				{
-					GAFNative.SetFlagY(ctrl.m_PreviewWindow, false);
+					GAFNative.Unzoom80Percent(ctrl.m_PreviewWindow, false);
 					SetUnzoom80Percent(ctrl, false);
 				}
 			}
@@ -167,7 +167,7 @@ namespace GAFControl.Interop
 				// The bool is converted to a byte and compared back to zero, which gives the same
 				// bool that came in.
 				if (p != null)
-					GAFNative.SetFlagR(p, (byte)((bool)e.NewValue ? 1 : 0) != 0);
+					GAFNative.SetEdgeHighlighting(p, (byte)((bool)e.NewValue ? 1 : 0) != 0);
 			}
 		}
 
@@ -208,7 +208,7 @@ namespace GAFControl.Interop
 			{
 				var p = ctrl.m_PreviewWindow;
 				if (p != null)
-					GAFNative.SetIntValueC(p, (int)e.NewValue);
+					GAFNative.SetEdgeHighlightComponentColorBlendPercent(p, (int)e.NewValue);
 			}
 		}
 
@@ -228,7 +228,7 @@ namespace GAFControl.Interop
 			{
 				var p = ctrl.m_PreviewWindow;
 				if (p != null)
-					GAFNative.SetFlagO(p, (byte)((bool)e.NewValue ? 1 : 0) != 0);
+					GAFNative.SetSmoothVertexNormals(p, (byte)((bool)e.NewValue ? 1 : 0) != 0);
 			}
 		}
 
@@ -248,7 +248,7 @@ namespace GAFControl.Interop
 			{
 				var p = ctrl.m_PreviewWindow;
 				if (p != null)
-					GAFNative.SetDoubleValueC(p, (double)e.NewValue);
+					GAFNative.SetSharpEdgeCutoffAngle(p, (double)e.NewValue);
 			}
 		}
 
@@ -268,7 +268,7 @@ namespace GAFControl.Interop
 			{
 				var p = ctrl.m_PreviewWindow;
 				if (p != null)
-					GAFNative.SetDoubleValueB(p, (double)e.NewValue);
+					GAFNative.SetFitSpacing(p, (double)e.NewValue);
 			}
 		}
 
@@ -288,7 +288,7 @@ namespace GAFControl.Interop
 			{
 				var p = ctrl.m_PreviewWindow;
 				if (p != null)
-					GAFNative.SetFlagL(p, (byte)((bool)e.NewValue ? 1 : 0) != 0);
+					GAFNative.SetShowFloor(p, (byte)((bool)e.NewValue ? 1 : 0) != 0);
 			}
 		}
 
@@ -308,7 +308,7 @@ namespace GAFControl.Interop
 			{
 				var p = ctrl.m_PreviewWindow;
 				if (p != null)
-					GAFNative.SetFlagK(p, (byte)((bool)e.NewValue ? 1 : 0) != 0);
+					GAFNative.SetShowMachineAxes(p, (byte)((bool)e.NewValue ? 1 : 0) != 0);
 			}
 		}
 
@@ -348,7 +348,7 @@ namespace GAFControl.Interop
 			{
 				var p = ctrl.m_PreviewWindow;
 				if (p != null)
-					GAFNative.SetDoubleValueA(p, (double)e.NewValue / 100.0d);
+					GAFNative.SetClipPosition(p, (double)e.NewValue / 100.0d);
 			}
 		}
 
@@ -456,7 +456,7 @@ namespace GAFControl.Interop
 				var newVal = (bool)e.NewValue;
 				// Unlike the one-shot triggers, this is a state: both true and false are
 				// forwarded.
-				GAFNative.SetFlagI(ctrl.m_PreviewWindow, newVal);
+				GAFNative.SetOccludedGlow(ctrl.m_PreviewWindow, newVal);
 			}
 		}
 
@@ -476,7 +476,7 @@ namespace GAFControl.Interop
 			{
 				var newVal = (bool)e.NewValue;
 				// Both true and false are forwarded each time the value changes.
-				GAFNative.SetFlagH(ctrl.m_PreviewWindow, newVal);
+				GAFNative.SetSoftShadows(ctrl.m_PreviewWindow, newVal);
 			}
 		}
 
@@ -496,13 +496,13 @@ namespace GAFControl.Interop
 			{
 				var newVal = (int)ShadowModeToGAFValue((ShadowMode)e.NewValue);
 				// The native call receives the mapped code, not the enum value itself.
-				GAFNative.SetIntValueB(ctrl.m_PreviewWindow, newVal);
+				GAFNative.SetShadowMode(ctrl.m_PreviewWindow, newVal);
 			}
 		}
 
 		/// <summary>
-		/// Maps ShadowMode to the integer code passed to SetIntValueB. Any value not listed maps to
-		/// 1, the same code as On, which is also the property's default.
+		/// Maps ShadowMode to the integer code passed to SetShadowMode. Any value not listed maps
+		/// to 1, the same code as On, which is also the property's default.
 		/// </summary>
 		private static int ShadowModeToGAFValue(ShadowMode mode)
 		{
@@ -540,13 +540,13 @@ namespace GAFControl.Interop
 				var newVal = (int)BackdropPositionToGAFValue((BackdropPosition)e.NewValue);
 				// The native call receives the mapped code from BackdropPositionToGAFValue, not
 				// the enum's underlying value.
-				GAFNative.SetIntValueA(ctrl.m_PreviewWindow, newVal);
+				GAFNative.SetBackdropPosition(ctrl.m_PreviewWindow, newVal);
 			}
 		}
 
 		/// <summary>
-		/// Maps BackdropPosition to the integer code passed to SetIntValueA. Codes start at 1, not
-		/// 0. Any value not listed maps to 1, the code for Center. That is not the code for the
+		/// Maps BackdropPosition to the integer code passed to SetBackdropPosition. Codes start at 1,
+		/// not 0. Any value not listed maps to 1, the code for Center. That is not the code for the
 		/// property's default, Tile, which is 6.
 		/// </summary>
 		private static int BackdropPositionToGAFValue(BackdropPosition position)
@@ -589,7 +589,7 @@ namespace GAFControl.Interop
 				var newVal = (bool)e.NewValue;
 				// Both values are forwarded. False, the default, reaches the native side when
 				// BuildWindowCore runs this callback.
-				GAFNative.SetFlagE(ctrl.m_PreviewWindow, newVal);
+				GAFNative.SetSpaceballRotationIsWrtWCS(ctrl.m_PreviewWindow, newVal);
 			}
 		}
 
@@ -964,7 +964,7 @@ namespace GAFControl.Interop
 				// captured, and PersistViewState is false. It makes the same call as ZoomToFit.
 				// With PersistViewState true, the camera is left as it was when the model is
 				// reloaded.
-				GAFNative.SetFlagPair(m_PreviewWindow, true, false);
+				GAFNative.ZoomToFit(m_PreviewWindow, true, false);
 			}
 			// This keeps the host alive across the native calls above, for the same reason as in
 			// SetEditMode.
