@@ -80,8 +80,7 @@ namespace GAFControl.Interop
 			GAFControlHwndHost ctrl = obj as GAFControlHwndHost;
 			if (ctrl != null && ctrl.m_PreviewWindow != null)
 			{
-				var newVal = (bool)e.NewValue;
-				if (newVal)
+				if ((bool)e.NewValue)
 				{
 					// A true set before the preview window exists is handled here when
 					// BuildWindowCore runs this callback, so it does not stay stuck at true.
@@ -109,8 +108,7 @@ namespace GAFControl.Interop
 			GAFControlHwndHost ctrl = obj as GAFControlHwndHost;
 			if (ctrl != null && ctrl.m_PreviewWindow != null)
 			{
-				var newVal = (bool)e.NewValue;
-				if (newVal)
+				if ((bool)e.NewValue)
 				{
 					// SendMachineToPreviewWindow makes the same call on first load, so zoom-to-fit
 					// and the initial view setup go through one native path.
@@ -138,8 +136,7 @@ namespace GAFControl.Interop
 			GAFControlHwndHost ctrl = obj as GAFControlHwndHost;
 			if (ctrl != null && ctrl.m_PreviewWindow != null)
 			{
-				var newVal = (bool)e.NewValue;
-				if (newVal)
+				if ((bool)e.NewValue)
 				{
 					GAFNative.Unzoom80Percent(ctrl.m_PreviewWindow, false);
 					SetUnzoom80Percent(ctrl, false);
@@ -164,10 +161,8 @@ namespace GAFControl.Interop
 			if (ctrl != null)
 			{
 				var p = ctrl.m_PreviewWindow;
-				// The bool is converted to a byte and compared back to zero, which gives the same
-				// bool that came in.
 				if (p != null)
-					GAFNative.SetEdgeHighlighting(p, (byte)((bool)e.NewValue ? 1 : 0) != 0);
+					GAFNative.SetEdgeHighlighting(p, (bool)e.NewValue);
 			}
 		}
 
@@ -178,7 +173,7 @@ namespace GAFControl.Interop
 		/// <summary>
 		/// Identifies the <see cref="EdgeHighlightColorProperty"/> dependency property.
 		/// </summary>
-		public static readonly DependencyProperty EdgeHighlightColorProperty = DependencyProperty.Register("EdgeHighlightColor", typeof(System.Windows.Media.Color), typeof(GAFControlHwndHost), new UIPropertyMetadata(System.Windows.Media.Colors.Black, OnEdgeHighlightColorChanged));
+		public static readonly DependencyProperty EdgeHighlightColorProperty = DependencyProperty.Register("EdgeHighlightColor", typeof(Color), typeof(GAFControlHwndHost), new UIPropertyMetadata(Colors.Black, OnEdgeHighlightColorChanged));
 
 		private static unsafe void OnEdgeHighlightColorChanged(DependencyObject obj, DependencyPropertyChangedEventArgs e)
 		{
@@ -228,7 +223,7 @@ namespace GAFControl.Interop
 			{
 				var p = ctrl.m_PreviewWindow;
 				if (p != null)
-					GAFNative.SetSmoothVertexNormals(p, (byte)((bool)e.NewValue ? 1 : 0) != 0);
+					GAFNative.SetSmoothVertexNormals(p, (bool)e.NewValue);
 			}
 		}
 
@@ -288,7 +283,7 @@ namespace GAFControl.Interop
 			{
 				var p = ctrl.m_PreviewWindow;
 				if (p != null)
-					GAFNative.SetShowFloor(p, (byte)((bool)e.NewValue ? 1 : 0) != 0);
+					GAFNative.SetShowFloor(p, (bool)e.NewValue);
 			}
 		}
 
@@ -308,7 +303,7 @@ namespace GAFControl.Interop
 			{
 				var p = ctrl.m_PreviewWindow;
 				if (p != null)
-					GAFNative.SetShowMachineAxes(p, (byte)((bool)e.NewValue ? 1 : 0) != 0);
+					GAFNative.SetShowMachineAxes(p, (bool)e.NewValue);
 			}
 		}
 
@@ -328,7 +323,7 @@ namespace GAFControl.Interop
 			{
 				var p = ctrl.m_PreviewWindow;
 				if (p != null)
-					GAFNative.SetClipMode(p, (ClipMode)(int)(ClipPlaneMode)e.NewValue);
+					GAFNative.SetClipMode(p, (ClipMode)(ClipPlaneMode)e.NewValue);
 			}
 		}
 
@@ -391,8 +386,7 @@ namespace GAFControl.Interop
 			GAFControlHwndHost ctrl = obj as GAFControlHwndHost;
 			if (ctrl != null && ctrl.m_PreviewWindow != null)
 			{
-				var newVal = (bool)e.NewValue;
-				if (newVal)
+				if ((bool)e.NewValue)
 				{
 					GAFNative.RefreshControlWindow(ctrl.m_PreviewWindow);
 					SetRequestGAFModelRebuild(obj, false);
@@ -453,10 +447,9 @@ namespace GAFControl.Interop
 			GAFControlHwndHost ctrl = obj as GAFControlHwndHost;
 			if (ctrl != null && ctrl.m_PreviewWindow != null)
 			{
-				var newVal = (bool)e.NewValue;
 				// Unlike the one-shot triggers, this is a state: both true and false are
 				// forwarded.
-				GAFNative.SetOccludedGlow(ctrl.m_PreviewWindow, newVal);
+				GAFNative.SetOccludedGlow(ctrl.m_PreviewWindow, (bool)e.NewValue);
 			}
 		}
 
@@ -474,9 +467,8 @@ namespace GAFControl.Interop
 			GAFControlHwndHost ctrl = obj as GAFControlHwndHost;
 			if (ctrl != null && ctrl.m_PreviewWindow != null)
 			{
-				var newVal = (bool)e.NewValue;
 				// Both true and false are forwarded each time the value changes.
-				GAFNative.SetSoftShadows(ctrl.m_PreviewWindow, newVal);
+				GAFNative.SetSoftShadows(ctrl.m_PreviewWindow, (bool)e.NewValue);
 			}
 		}
 
@@ -494,9 +486,8 @@ namespace GAFControl.Interop
 			GAFControlHwndHost ctrl = obj as GAFControlHwndHost;
 			if (ctrl != null && ctrl.m_PreviewWindow != null)
 			{
-				var newVal = (int)ShadowModeToGAFValue((ShadowMode)e.NewValue);
 				// The native call receives the mapped code, not the enum value itself.
-				GAFNative.SetShadowMode(ctrl.m_PreviewWindow, newVal);
+				GAFNative.SetShadowMode(ctrl.m_PreviewWindow, ShadowModeToGAFValue((ShadowMode)e.NewValue));
 			}
 		}
 
@@ -537,10 +528,9 @@ namespace GAFControl.Interop
 			GAFControlHwndHost ctrl = obj as GAFControlHwndHost;
 			if (ctrl != null && ctrl.m_PreviewWindow != null)
 			{
-				var newVal = (int)BackdropPositionToGAFValue((BackdropPosition)e.NewValue);
 				// The native call receives the mapped code from BackdropPositionToGAFValue, not
 				// the enum's underlying value.
-				GAFNative.SetBackdropPosition(ctrl.m_PreviewWindow, newVal);
+				GAFNative.SetBackdropPosition(ctrl.m_PreviewWindow, BackdropPositionToGAFValue((BackdropPosition)e.NewValue));
 			}
 		}
 
@@ -586,10 +576,9 @@ namespace GAFControl.Interop
 			GAFControlHwndHost ctrl = obj as GAFControlHwndHost;
 			if (ctrl != null && ctrl.m_PreviewWindow != null)
 			{
-				var newVal = (bool)e.NewValue;
 				// Both values are forwarded. False, the default, reaches the native side when
 				// BuildWindowCore runs this callback.
-				GAFNative.SetSpaceballRotationIsWrtWCS(ctrl.m_PreviewWindow, newVal);
+				GAFNative.SetSpaceballRotationIsWrtWCS(ctrl.m_PreviewWindow, (bool)e.NewValue);
 			}
 		}
 
