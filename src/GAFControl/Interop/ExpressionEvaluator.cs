@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
-using System.Runtime.InteropServices;
 using MeltaTor;
 
 namespace GAFControl.Interop;
@@ -14,7 +13,7 @@ public class ExpressionEvaluator : IDisposable
     /// <summary>
     /// Holds no resources yet; overrides must stay safe to call more than once.
     /// </summary>
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+    protected virtual void Dispose(bool disposing)
     {
     }
 
